@@ -139,5 +139,5 @@ public class __main__ : IronPython.Objects.module {
         Ops.Call(Ops.GetAttr(Ops.GetAttr(formForAdd, "Controls"), "Add"), label);
         return null;
     }
-    public static void Main() => new __main__().init();
+    public static void Main() => (myModule__py = new __main__()).init();
 }
