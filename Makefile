@@ -1,4 +1,4 @@
-RUNTIME = $(shell find runtime 002_ReflectOpt/src/System -name '*.cs')
+RUNTIME = $(shell find runtime stubs 002_ReflectOpt -name '*.cs')
 
 all: build/IronPython.dll build/__main__.exe
 
