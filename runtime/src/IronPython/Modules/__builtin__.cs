@@ -194,8 +194,10 @@ namespace IronPython.Modules {
 		/// <summary>The set globals of the module created last, name to value; none before one is.</summary>
 		public static IDictionary globals() {
 			Hashtable g = new Hashtable();
-			foreach (FieldInfo f in module.current?.GetType().GetFields(module.Globals) ?? new FieldInfo[0])
-				if (f.GetValue(null) != null) g[f.Name] = f.GetValue(null);
+			foreach (FieldInfo f in module.current?.GetType().GetFields(module.Globals) ?? new FieldInfo[0]) {
+				object v = f.GetValue(null);
+				if (v != null) g[f.Name] = v;
+			}
 			return g;
 		}
 		public static object eval(string s) => eval(s, null, null);
