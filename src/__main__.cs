@@ -124,14 +124,12 @@ public class __main__ : IronPython.Objects.module {
 
         object pointType = Point;
         Ops.CheckInitialized(pointType);
-        object left = Offset;
-        object top = LabelTop;
         object formForCount = f;
         Ops.CheckInitialized(formForCount);
         object controlCount = Ops.GetAttr(Ops.GetAttr(formForCount, "Controls"), "Count");
         // The first click sees only the button in Controls, so Count is 1: top = 50 + 1*25 = 75;
         // each added label raises Count, so the next lands 25 pixels lower (100, 125, ...).
-        object location = Ops.Call(pointType, left, Ops.Add(top, Ops.Multiply(controlCount, LabelStep)));
+        object location = Ops.Call(pointType, Offset, Ops.Add(LabelTop, Ops.Multiply(controlCount, LabelStep)));
         Ops.SetAttrStackHelper(location, label, "Location");
 
         object formForAdd = f;
